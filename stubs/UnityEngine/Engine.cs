@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        const float deltaTime = 0.02f;
+        const double deltaTime = 0.02;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<(double at, MonoBehaviour behaviour, string method)> invokes =
             new List<(double, MonoBehaviour, string)>();
@@ -14,7 +14,7 @@ namespace UnityEngine
         static int frames;
 
         /// <summary>Seconds on the engine's clock: the frames run so far times deltaTime.</summary>
-        public static double time => frames * 0.02;
+        public static double time => frames * deltaTime;
 
         public static IReadOnlyList<GameObject> Objects => objects;
 
@@ -49,7 +49,7 @@ namespace UnityEngine
             {
                 var body = o.GetComponent<Rigidbody2D>();
                 if (body != null)
-                    o.transform.position += new Vector3(body.velocity.x * deltaTime, body.velocity.y * deltaTime, 0);
+                    o.transform.position += new Vector3((float)(body.velocity.x * deltaTime), (float)(body.velocity.y * deltaTime), 0);
             }
             Triggers(scene);
             foreach (var behaviour in behaviours.Where(b => objects.Contains(b.gameObject)))
