@@ -10,7 +10,7 @@ public class Bar1 : MonoBehaviour
     void Start()
     {
         bar = GetComponent<Transform>();
-        vetor = new Vector3(bar.localScale.x, bar.localScale.y, bar.localScale.z);
+        vetor = bar.localScale;
         position = bar.position;
 
     }
@@ -20,7 +20,7 @@ public class Bar1 : MonoBehaviour
     {
         // The bar is rewritten from the static fields every frame, so the static UpdateBar changes
         // show up on the next frame.
-        bar.localScale = new Vector3(vetor.x, vetor.y, vetor.z);
+        bar.localScale = vetor;
         bar.position = position;
     }
 
