@@ -31,7 +31,7 @@ public class ColorSpawner : MonoBehaviour
     }
 
     /// <summary>
-    /// Nothing in the shown code calls this; spawning goes through spawnColor.
+    /// Nothing calls this; spawning goes through spawnColor.
     /// </summary>
     void spawnColorOnPosition(GameObject color, float x, float y) {
         Instantiate(color, new Vector3(x, y, -10), new Quaternion(0, 0, 0, 0));
